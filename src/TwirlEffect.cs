@@ -1,0 +1,16 @@
+using UnityEngine;
+
+[AddComponentMenu("Image Effects/Displacement/Twirl")]
+[ExecuteInEditMode]
+public class TwirlEffect : ImageEffectBase
+{
+	public Vector2 radius = new Vector2(0.3f, 0.3f);
+	public float angle = 50;
+	public Vector2 center = new Vector2(0.5f, 0.5f);
+	
+	void OnRenderImage (RenderTexture source, RenderTexture destination)
+	{
+		// Inspector values pass straight through each frame, so edits show without restarting.
+		ImageEffects.RenderDistortion (material, source, destination, angle, center, radius);
+	}
+}
