@@ -23,7 +23,7 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 			{
 				// Runs once, stopping particles and halting any translate motion.
 				GetComponent<ParticleSystem>().Stop(true);
-				CFX_Demo_Translate script = gameObject.GetComponent<CFX_Demo_Translate>();
+				CFX_Demo_RandomDirectionTranslate script = gameObject.GetComponent<CFX_Demo_RandomDirectionTranslate>();
 				if (script != null) script.enabled = false;
 			}
 		}	

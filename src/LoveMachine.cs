@@ -74,6 +74,7 @@ public class LoveMachine : MonoBehaviour
     {
         var popped = QTEButtons.Dequeue();
         if(!popped.Equals(button)) { Debug.Log("[ERROR]"); }
+        penalizeFailure();
     }
 
     public void NoticeButtonMissed(LoveButton button)

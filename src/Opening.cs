@@ -76,6 +76,8 @@ public class Opening : MonoBehaviour
 					Vector3 pos = RuneBases[i].transform.localPosition;
 					float ellapsedTime = (Time.time - lastTime) / RuneBasesTime;
 					Debug.Log("For " + i + ": " + ellapsedTime);
+					RuneBases[i].SetActive(true);
+					RuneBases[i].transform.localPosition = Vector3.Lerp(hiddenPos[i], originalPos[i], ellapsedTime);
 				}
 				
 				// After RuneBasesTime both flags are off and Update does nothing more.
