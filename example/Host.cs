@@ -107,7 +107,7 @@ public static class Host
 		if (particles != null)
 			line += particles.isPlaying ? " playing" : " stopped";
 		Camera camera = o.GetComponent<Camera>();
-		if (camera != null && camera.lastRender != null)
+		if (camera != null && camera.lastRender != null && camera.lastRender.passes.Count > 0)
 			line += " renders " + string.Join(" ", camera.lastRender.passes.Select(m => m.name + string.Concat(m.values.Select(v => " " + v.Key + "=" + v.Value))));
 		Console.WriteLine(line);
 		for (int i = 0; i < o.transform.childCount; i++)
