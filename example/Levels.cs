@@ -46,8 +46,8 @@ public static class Levels
 		cycle.woman = Art("Woman", -1, 0, cycle.gameObject, false).gameObject;
 		cycle.deer = Art("Deer", 1, 0, cycle.gameObject).gameObject;
 		cycle.wolf = Art("Wolf", 1, 0, cycle.gameObject, false).gameObject;
-		cycle.effectMan = Effect("EffectMan", -1, 0, null);
-		cycle.effectWoman = Effect("EffectWoman", 1, 0, null);
+		cycle.effectMan = Effect("EffectMan", -1, 0);
+		cycle.effectWoman = Effect("EffectWoman", 1, 0);
 		cycle.effectMan.prefab = cycle.effectWoman.prefab = true;
 		SetRendererLayer layer = cycle.man.AddComponent<SetRendererLayer>();
 		layer.rend = cycle.man.GetComponent<Renderer>();
@@ -72,7 +72,7 @@ public static class Levels
 			clock.tacitas[i] = Art("Tacita" + i, -8 + 2 * Mathf.Cos(i * 1.25f), -4 + 2 * Mathf.Sin(i * 1.25f), null).transform;
 		}
 		clock.tacitaExtra = Art("TacitaExtra", -8, -1, null).transform;
-		clock.go_lastEffect = Effect("LastEffect", 0, 0, null);
+		clock.go_lastEffect = Effect("LastEffect", 0, 0);
 		clock.go_lastEffect.SetActive(false);
 		clock.go_hug = Art("Hug", 0, 0, null, false).gameObject;
 		clock.go_startPose = Obj("StartPose", 0, 0).transform;
@@ -220,9 +220,9 @@ public static class Levels
 	/// <summary>
 	/// A Cartoon FX effect: particles that face a random yaw, move off and stop.
 	/// </summary>
-	static GameObject Effect(string name, float x, float z, GameObject parent)
+	static GameObject Effect(string name, float x, float z)
 	{
-		GameObject go = Obj(name, x, z, parent);
+		GameObject go = Obj(name, x, z);
 		go.AddComponent<ParticleSystem>();
 		go.AddComponent<CFX_AutoStopLoopedEffect>();
 		go.AddComponent<CFX_Demo_RandomDir>();
