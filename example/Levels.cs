@@ -252,7 +252,7 @@ public static class Levels
 	{
 		LabyBolitas ball = Obj(name, origin.transform.position.x, origin.transform.position.z, maze).AddComponent<LabyBolitas>();
 		ball.graphic = Art(name + "Art", origin.transform.position.x, origin.transform.position.z, maze).gameObject;
-		ball.origin = ball.current = origin;
+		ball.origin = origin;
 		ball.end = end;
 		ball.redBall = redBall;
 		ball.red = new Color(1, 0.2f, 0.2f);
