@@ -154,7 +154,7 @@ public class CycleClock : MonoBehaviour {
 		moon.color = Color.Lerp(moon.color, gameOver ? Color.white : Cycle.instance.isDay ?  c2: nightColor, Time.deltaTime * 5);
 		sun.color = Color.Lerp(sun.color, gameOver ? Color.white : !Cycle.instance.isDay ? c3 : dayColor, Time.deltaTime * 5);
 		baseRune.color = Color.Lerp(baseRune.color, gameOver ? Color.white : Cycle.instance.isDay ? dayColor : nightColor, Time.deltaTime * 5);
-		clockBorder.color = Color.Lerp(baseRune.color, gameOver ? Color.white : Cycle.instance.isDay ? dayColor : nightColor, Time.deltaTime * 5);
+		clockBorder.color = Color.Lerp(clockBorder.color, gameOver ? Color.white : Cycle.instance.isDay ? dayColor : nightColor, Time.deltaTime * 5);
 		tacitaExtra.RotateAround(transform.position, Vector3.up, -speed * 1 * Time.deltaTime);
 		// tacitas shares the puzzles index, so it needs at least as many entries.
 		for (int i = 0; i < puzzles.Length; i++) 

@@ -31,9 +31,9 @@ public class LabyNode : MonoBehaviour
         {
 
             Vector3 proj = Vector3.Project(_point-_current, _node.connected[i].transform.position - _node.transform.position);
-            // An angle of exactly zero keeps only projections pointing toward the neighbour, so
-            // edges leading away from the drag are skipped.
-            if (lastBest < proj.magnitude && Vector3.Angle(proj, _node.connected[i].transform.position - _node.transform.position) == 0)
+            // An angle under 90 keeps only projections pointing toward the neighbour, so edges
+            // leading away from the drag are skipped.
+            if (lastBest < proj.magnitude && Vector3.Angle(proj, _node.connected[i].transform.position - _node.transform.position) < 90)
             {
                 lastPossible = _node.connected[i];
                 lastBest = proj.magnitude;

@@ -48,8 +48,8 @@ public class LoveButton : MonoBehaviour {
         switch(State)
         {
             case ButtonState.InRange:
-                // Any frame in range without the press counts as a failure, so the press must land
-                // on the first in-range frame.
+                // Another button pressed in range counts as a failure; with no press the prompt
+                // waits until it is pressed or passes the range.
                 if(Input.GetButtonDown(ButtonName))
                 {
                     // Score is 1 exactly on time and falls to 0 at either edge; with a range of
@@ -59,7 +59,7 @@ public class LoveButton : MonoBehaviour {
                     buttonSuccess();
                     destroyButton();    
                 }
-                else
+                else if(System.Array.Exists(ButtonNames, Input.GetButtonDown))
                 {
                     Machine.NoticeButtonFailure(this);
                     buttonFailure();

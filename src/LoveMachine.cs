@@ -87,6 +87,11 @@ public class LoveMachine : MonoBehaviour
     private void startInactive() 
     {
         State = MachineState.Inactive;
+        foreach(var b in QTEButtons)
+        {
+            b.enabled = false;
+            GameObject.Destroy(b.gameObject);
+        }
         QTEButtons.Clear();
         QTECurrentScore = 0;
         QTENextTime = 0;
@@ -113,12 +118,12 @@ public class LoveMachine : MonoBehaviour
 
     private void updateActivated()
     {
-        // After leaving range this still continues below, so one more prompt can spawn after the
-        // reset.
+        // Leaving range resets the machine, which then spawns nothing more.
         if((transform.position - player.transform.position).magnitude >= AreaSize)
         {
             startInactive();
             updateInactive();
+            return;
         }
 
         if(Time.time >= QTENextTime)

@@ -282,7 +282,17 @@ public class Jobs
 		Host.Key(first.ButtonName);
 		Assert.True(first == null);
 		Assert.Equal(1, score.GetValue(machine));
-		Until(() => second == null);
+		Until(() => Time.time >= second.MinTime);
+		Assert.True(second != null);
+		Host.Key(second.ButtonName);
+		Assert.Equal(2, score.GetValue(machine));
+		LoveButton third = Host.Find("Prompt").GetComponent<LoveButton>();
+		Until(() => Time.time >= third.MinTime);
+		Host.Key(LoveButton.ButtonNames[(third.Button + 1) % 4]);
+		Assert.True(third == null);
+		Assert.Equal(0, score.GetValue(machine));
+		LoveButton fourth = Host.Find("Prompt").GetComponent<LoveButton>();
+		Until(() => fourth == null);
 		Assert.Equal(0, score.GetValue(machine));
 	}
 
@@ -326,5 +336,9 @@ public class Jobs
 		LabyNode.InputResult past = LabyNode.NextPosTo(m0, new Vector3(3.4f, 0, -5), half.newpos);
 		Assert.Equal(new Vector3(3, 0, -5), past.newpos);
 		Assert.Equal("M1", past.node.gameObject.name);
+		Load(1);
+		LabyNode ring = Host.Find("1_5").GetComponent<LabyNode>();
+		Vector3 middle = Vector3.Lerp(ring.transform.position, ring.connected[0].transform.position, 0.5f);
+		Assert.True(Vector3.Distance(middle, LabyNode.NextPosTo(ring, middle, ring.transform.position).newpos) < 1e-4f);
 	}
 }

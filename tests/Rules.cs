@@ -79,5 +79,10 @@ public class Rules
 		Host.Wait(2);
 		Assert.Equal(LoveMachine.MachineState.Inactive, Host.Find("LoveMachine").GetComponent<LoveMachine>().State);
 		Assert.Equal(0, Jobs.Count("Prompt"));
+		Host.Find("Player").transform.position = Vector3.zero;
+		Host.Wait(1);
+		Host.Find("Player").transform.position = new Vector3(5, 0, 0);
+		Host.Wait(2);
+		Assert.Equal(0, Jobs.Count("Prompt"));
 	}
 }
