@@ -25,7 +25,7 @@ public class CycleClock : MonoBehaviour {
 	public Transform tacitaExtra;
 
 	const float go_maxCameraTime = 15;
-	float go_ccameraTime = 0;
+	float go_cameraTime = 0;
 
 	public Transform go_finalPose;
 	public Transform go_startPose;
@@ -47,15 +47,15 @@ public class CycleClock : MonoBehaviour {
 	void Start()
 	{
 		// Alpha-zero copies hide the moon by day, and the sun and border at night.
-		Color c2 = nightColor;
-		c2.a = 0;
-		Color c3 = dayColor;
-		c3.a = 0;
-		moon.color = Cycle.instance.isDay ?  c2: nightColor;
-		sun.color = !Cycle.instance.isDay ? c3 : dayColor;
+		Color hiddenNight = nightColor;
+		hiddenNight.a = 0;
+		Color hiddenDay = dayColor;
+		hiddenDay.a = 0;
+		moon.color = Cycle.instance.isDay ?  hiddenNight: nightColor;
+		sun.color = !Cycle.instance.isDay ? hiddenDay : dayColor;
 		clockDay.color = dayColor;
 		clockNight.color = nightColor;
-		clockBorder.color = Cycle.instance.isDay ? c3 : dayColor;
+		clockBorder.color = Cycle.instance.isDay ? hiddenDay : dayColor;
 		baseRune.color = Cycle.instance.isDay ? dayColor : nightColor;
 
 		for (int i = 0; i < puzzles.Length; i++) 
@@ -72,28 +72,28 @@ public class CycleClock : MonoBehaviour {
 		transform.Rotate (0, 0, speed * Time.deltaTime);
 
 		//FUTURO FINAL
-		if(go_ccameraTime > 0 )
+		if(go_cameraTime > 0 )
 		{
 			// The ending timer counts from 15 to 0, so prog falls from 1 to 0.
-			float prog = (go_ccameraTime/go_maxCameraTime);
-			float auxTime = go_ccameraTime;
+			float prog = (go_cameraTime/go_maxCameraTime);
+			float prevTime = go_cameraTime;
 
 			// Clock spin is 0 until 14 s remain. It ramps to 15 by 10 s remaining and then stays
 			// there.
-			speed = Mathf.Lerp(0, go_maxCameraTime, Mathf.InverseLerp(14, 10, go_ccameraTime));
+			speed = Mathf.Lerp(0, go_maxCameraTime, Mathf.InverseLerp(14, 10, go_cameraTime));
 			// Blends hour from its value at the win toward 0.8; Cycle no longer advances it.
 			Cycle.instance.hour = Mathf.Lerp(go_hour, 0.8f, (1-prog));
 
-			go_ccameraTime -= Time.deltaTime;
+			go_cameraTime -= Time.deltaTime;
 
 			// Comparing before and after the decrement fires each event once. Effects fire at 12
 			// s, characters hide at 11.5, the last effect at 7.5 and the hug at 7.
-			if(auxTime > 12 && go_ccameraTime <= 12)
+			if(prevTime > 12 && go_cameraTime <= 12)
 			{
 				Instantiate(Cycle.instance.effectMan).SetActive(true);
 				Instantiate(Cycle.instance.effectWoman).SetActive(true);
 			}
-			if(auxTime > 11.5f && go_ccameraTime <= 11.5f)
+			if(prevTime > 11.5f && go_cameraTime <= 11.5f)
 			{
 				Cycle.instance.man.gameObject.SetActive(false);
 				Cycle.instance.woman.gameObject.SetActive(false);
@@ -101,15 +101,15 @@ public class CycleClock : MonoBehaviour {
 				Cycle.instance.wolf.gameObject.SetActive(false);
 			}
 			//MULTIEFECTO IWAL
-			if(auxTime > 7.5f && go_ccameraTime <= 7.5f)
+			if(prevTime > 7.5f && go_cameraTime <= 7.5f)
 			{
 				go_lastEffect.SetActive(true);
 			}
-			if(auxTime > 7 && go_ccameraTime <= 7)
+			if(prevTime > 7 && go_cameraTime <= 7)
 			{
 				go_hug.SetActive(true);
 			}
-			if(go_ccameraTime <= 0)
+			if(go_cameraTime <= 0)
 			{
 				// Starts the 7 s fade once the ending timer runs out.
 				go_fadetime = go_fademaxtime;
@@ -121,8 +121,6 @@ public class CycleClock : MonoBehaviour {
 		//FADEIN
 		if(go_fadetime > 0)
 		{
-			float auxTime = go_fadetime;
-
 			go_fadetime -= Time.deltaTime;
 			// The group fades in over the first 2 s and the credits over the third. Replay becomes
 			// clickable after 4 s. Needs at least three credits.
@@ -143,23 +141,23 @@ public class CycleClock : MonoBehaviour {
 			// Replay blinks, its alpha going 0 to 1 and back every 2 s.
 			replay.targetGraphic.color = new Color(replay.targetGraphic.color.r, replay.targetGraphic.color.g, replay.targetGraphic.color.b,Mathf.PingPong( Time.timeSinceLevelLoad, 1));
 		}
-		Color c2 = nightColor;
-		c2.a = 0;
-		Color c3 = dayColor;
-		c3.a = 0;
+		Color hiddenNight = nightColor;
+		hiddenNight.a = 0;
+		Color hiddenDay = dayColor;
+		hiddenDay.a = 0;
 		clockDay.color = dayColor;
 		clockNight.color = nightColor;
 		// A factor of 5 * deltaTime eases each color toward its target, which is white after the
 		// win.
-		moon.color = Color.Lerp(moon.color, gameOver ? Color.white : Cycle.instance.isDay ?  c2: nightColor, Time.deltaTime * 5);
-		sun.color = Color.Lerp(sun.color, gameOver ? Color.white : !Cycle.instance.isDay ? c3 : dayColor, Time.deltaTime * 5);
+		moon.color = Color.Lerp(moon.color, gameOver ? Color.white : Cycle.instance.isDay ?  hiddenNight: nightColor, Time.deltaTime * 5);
+		sun.color = Color.Lerp(sun.color, gameOver ? Color.white : !Cycle.instance.isDay ? hiddenDay : dayColor, Time.deltaTime * 5);
 		baseRune.color = Color.Lerp(baseRune.color, gameOver ? Color.white : Cycle.instance.isDay ? dayColor : nightColor, Time.deltaTime * 5);
 		clockBorder.color = Color.Lerp(clockBorder.color, gameOver ? Color.white : Cycle.instance.isDay ? dayColor : nightColor, Time.deltaTime * 5);
-		tacitaExtra.RotateAround(transform.position, Vector3.up, -speed * 1 * Time.deltaTime);
+		tacitaExtra.RotateAround(transform.position, Vector3.up, -speed * Time.deltaTime);
 		// tacitas shares the puzzles index, so it needs at least as many entries.
 		for (int i = 0; i < puzzles.Length; i++) 
 		{
-			tacitas [i].RotateAround (transform.position, Vector3.up, -speed * 1 * Time.deltaTime);
+			tacitas [i].RotateAround (transform.position, Vector3.up, -speed * Time.deltaTime);
 			puzzles [i].color = Color.white;
 			float prog = 0;
 			// Slot order is Hamilton, SimonDice, LabyBolitas, Obstaculos, Missing. Any other slot
@@ -224,7 +222,7 @@ public class CycleClock : MonoBehaviour {
 			// Snapshot of the hour, used as the start of the ending blend.
 			go_hour = Cycle.instance.hour;
 			gameOver = win;
-			go_ccameraTime = go_maxCameraTime;
+			go_cameraTime = go_maxCameraTime;
 		}
 	}
 }
