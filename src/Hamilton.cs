@@ -19,10 +19,10 @@ public class Hamilton : MonoBehaviour
 			if(ciervoWon && loboWon)
 				return 1;
 			
-			float arr1 = (float)loboPath.Count / 14f;
-			float arr2 = (float)ciervoPath.Count / 21f;
+			float loboProg = loboPath.Count / 14f;
+			float ciervoProg = ciervoPath.Count / 21f;
 			
-			return 0.5f * arr1 + 0.5f * arr2;
+			return 0.5f * loboProg + 0.5f * ciervoProg;
 		}
 	}
 	
@@ -110,17 +110,17 @@ public class Hamilton : MonoBehaviour
 		// Taps on non-adjacent nodes are ignored without a reset.
 		if(prevLobo.connected.Contains(_node))
 		{
-			bool theLoop = false;
+			bool repeated = false;
 			for(int i = 0; i < loboPath.Count; i++)
 			{
 				if((loboPath[i][0] == prevLobo && loboPath[i][1] == _node) || (loboPath[i][0] == _node && loboPath[i][1] == prevLobo))
 				{
-					theLoop = true;
+					repeated = true;
 				}
 			}
 			
 			// Reusing an edge in either direction restarts the path.
-			if(theLoop)
+			if(repeated)
 			{
 				LostLobo();
 				return;
@@ -133,7 +133,7 @@ public class Hamilton : MonoBehaviour
 			u.transform.SetParent(loboGO.transform);
 			prevLobo = _node;
 			
-			bool tmpEnd = true;
+			bool complete = true;
 
 			// The graph is won once every edge listed by any lobo node is in the path. Each edge
 			// is checked from both ends, and an empty lobo wins on the first edge.
@@ -145,18 +145,18 @@ public class Hamilton : MonoBehaviour
 				{
 					LabyNode l2 = lobo[i].connected[j];
 					
-					bool lastBool = false;
+					bool covered = false;
 					for(int k = 0; k < loboPath.Count; k++)
 					{
 						if((loboPath[k][0] == l1 && loboPath[k][1] == l2) || (loboPath[k][0] == l2 && loboPath[k][1] == l1))
 						{
-							lastBool = true;
+							covered = true;
 						}
 					}
-					tmpEnd = tmpEnd && lastBool;
+					complete = complete && covered;
 				}
 			}
-			loboWon = tmpEnd;
+			loboWon = complete;
 		}
 	}
 	
@@ -206,16 +206,16 @@ public class Hamilton : MonoBehaviour
 		
 		if(prevCiervo.connected.Contains(_node))
 		{
-			bool theLoop = false;
+			bool repeated = false;
 			for(int i = 0; i < ciervoPath.Count; i++)
 			{
 				if((ciervoPath[i][0] == prevCiervo && ciervoPath[i][1] == _node) || (ciervoPath[i][0] == _node && ciervoPath[i][1] == prevCiervo))
 				{
-					theLoop = true;
+					repeated = true;
 				}
 			}
 			
-			if(theLoop)
+			if(repeated)
 			{
 				LostCiervo();
 				return;
@@ -227,7 +227,7 @@ public class Hamilton : MonoBehaviour
 			u.transform.SetParent(ciervoGO.transform);
 			prevCiervo = _node;
 			
-			bool tmpEnd = true;
+			bool complete = true;
 
 			for(int i = 0; i < ciervo.Count; i++)
 			{
@@ -237,18 +237,18 @@ public class Hamilton : MonoBehaviour
 				{
 					LabyNode l2 = ciervo[i].connected[j];
 					
-					bool lastBool = false;
+					bool covered = false;
 					for(int k = 0; k < ciervoPath.Count; k++)
 					{
 						if((ciervoPath[k][0] == l1 && ciervoPath[k][1] == l2) || (ciervoPath[k][0] == l2 && ciervoPath[k][1] == l1))
 						{
-							lastBool = true;
+							covered = true;
 						}
 					}
-					tmpEnd = tmpEnd && lastBool;
+					complete = complete && covered;
 				}
 			}
-			ciervoWon = tmpEnd;
+			ciervoWon = complete;
 		}
 	}
 }

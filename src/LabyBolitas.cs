@@ -108,14 +108,14 @@ public class LabyBolitas : MonoBehaviour {
                 }
                 if (nextPosible.Count > 0)
                 {
-                    float i = float.MaxValue;
+                    float closest = float.MaxValue;
                     LabyNode dest = null;
                     for (int j = 0; j < nextPosible.Count; j++)
                     {
-                        if (Vector3.Distance(nextPosible[j].transform.position, transform.position) < i)
+                        if (Vector3.Distance(nextPosible[j].transform.position, transform.position) < closest)
                         {
                             dest = nextPosible[j];
-                            i = Vector3.Distance(nextPosible[j].transform.position, transform.position);
+                            closest = Vector3.Distance(nextPosible[j].transform.position, transform.position);
                         }
                     }
                     // Stepping onto a new node extends the path; stepping back onto the previous
