@@ -18,13 +18,13 @@ public class NewBehaviourScript : MonoBehaviour {
 	
 	void DoCircle (float _radius)
 	{
-		float circumfrence = _radius * 2 * Mathf.PI;
+		float circumference = _radius * 2 * Mathf.PI;
 		// About one node per half unit of circumference: radius 1 gives round(12.57) = 13 nodes,
 		// radius 5 gives 63.
-		int spaces = Mathf.RoundToInt(circumfrence / 0.5f);
+		int spaces = Mathf.RoundToInt(circumference / 0.5f);
 		float angle = 2 * Mathf.PI / spaces;
-		LabyNode last = null;
 		LabyNode first = null;
+		LabyNode last = null;
 		for(int i = 0; i < spaces; i++)
 		{
 			GameObject node = new GameObject(_radius.ToString() + "_" + i.ToString());
@@ -32,19 +32,18 @@ public class NewBehaviourScript : MonoBehaviour {
 			node.transform.localPosition = new Vector3(Mathf.Cos(angle * i), Mathf.Sin(angle * i), 0) * _radius * 0.0815f;
 			LabyNode nodeScr = node.AddComponent<LabyNode>();
 			nodeScr.connected = new List<LabyNode>();
-			// `last` keeps the first node made; `first` holds the previous node, which each new
-			// node links to both ways.
-			if(last == null){
-				last = nodeScr;
+			// Each new node links both ways to the previous one.
+			if(first == null){
+				first = nodeScr;
 			}else{
-				nodeScr.connected.Add(first);
-				first.connected.Add(nodeScr);
+				nodeScr.connected.Add(last);
+				last.connected.Add(nodeScr);
 			}
-			first = nodeScr;
+			last = nodeScr;
 		}
 		// Closes the ring by linking the first and final nodes.
-		last.connected.Add(first);
 		first.connected.Add(last);
+		last.connected.Add(first);
 	}
 	
 	void Update () {
