@@ -94,8 +94,7 @@ using UnityEngine;
 
         private int[] Sequence()
         {
-            var _s = new int[] { 5,8,10 };
-            return _s;
+            return new int[] { 5,8,10 };
         }
         public void Ticked(int _index)
         {

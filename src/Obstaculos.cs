@@ -91,8 +91,7 @@ public class Obstaculos : MonoBehaviour
                 {
                     if (path.Count > 0)
                     {
-                        bool c = path.Contains(allNodes[i]);
-                        if (!c && path[path.Count - 1].connected.Contains(allNodes[i]))
+                        if (!path.Contains(allNodes[i]) && path[path.Count - 1].connected.Contains(allNodes[i]))
                         {
                             allNodes[i].transform.GetChild(0).GetComponent<Renderer>().material.color = possibleColor;
                         }

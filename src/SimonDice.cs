@@ -78,8 +78,7 @@ public class SimonDice : MonoBehaviour {
 
     private int[] Sequence()
     {
-        var _s = new int[] { 5, 1, 6, 2, 1, 7, 2, 4 };
-        return _s;
+        return new int[] { 5, 1, 6, 2, 1, 7, 2, 4 };
     }
     public void Ticked(int _index)
     {
