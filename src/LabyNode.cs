@@ -53,8 +53,8 @@ public class LabyNode : MonoBehaviour
             r_pos = correctNextPos;
         }
         return new InputResult() { node = r_node, newpos = r_pos };
-        #endregion
     }
+    #endregion
     /// <summary>
     /// Draws a debug line only for links listed on both nodes, so one-way links do not show.
     /// </summary>

@@ -74,10 +74,10 @@ public class Opening : MonoBehaviour
 				for(int i = 0; i < 5; i++)
 				{
 					Vector3 pos = RuneBases[i].transform.localPosition;
-					float ellapsedTime = (Time.time - lastTime) / RuneBasesTime;
-					Debug.Log("For " + i + ": " + ellapsedTime);
+					float prog = (Time.time - lastTime) / RuneBasesTime;
+					Debug.Log("For " + i + ": " + prog);
 					RuneBases[i].SetActive(true);
-					RuneBases[i].transform.localPosition = Vector3.Lerp(hiddenPos[i], originalPos[i], ellapsedTime);
+					RuneBases[i].transform.localPosition = Vector3.Lerp(hiddenPos[i], originalPos[i], prog);
 				}
 				
 				// After RuneBasesTime both flags are off and Update does nothing more.
