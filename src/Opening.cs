@@ -73,7 +73,6 @@ public class Opening : MonoBehaviour
 			{
 				for(int i = 0; i < 5; i++)
 				{
-					Vector3 pos = RuneBases[i].transform.localPosition;
 					float prog = (Time.time - lastTime) / RuneBasesTime;
 					Debug.Log("For " + i + ": " + prog);
 					RuneBases[i].SetActive(true);
